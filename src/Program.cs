@@ -15,7 +15,6 @@ namespace ConsoleAppWebApi
         /// </summary>
         static void Main(string[] args)
         {
-            Guid guid = Guid.NewGuid();
             string resumeFilePath = @"C:\Resumes\5.doc";
             string customerId = _customerId;
             string secretKey = _secretKey;
