@@ -16,10 +16,8 @@ namespace ConsoleAppWebApi
         static void Main(string[] args)
         {
             string resumeFilePath = @"C:\Resumes\5.doc";
-            string customerId = _customerId;
-            string secretKey = _secretKey;
             //Note: please set your own customer id and secret key
-            SendResumeAsync(resumeFilePath, customerId, secretKey).GetAwaiter().GetResult();
+            SendResumeAsync(resumeFilePath, _customerId, _secretKey).GetAwaiter().GetResult();
         }
 
         public static async Task SendResumeAsync(string resumeFilePath, string customerId, string secretKey)
